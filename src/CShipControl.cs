@@ -138,7 +138,7 @@ public class CShipControl : MonoBehaviour {
 						bull = (GameObject)Instantiate(Resources.Load(prefabname), this.transform.position+this.transform.rotation*this.shootpoint2, this.transform.rotation);
 						bull.tag = tagname;
 						// The second bullet flies 10% slower so the pair separates.
-						bull.GetComponent<CShipControlAI>().speed = bull.GetComponent<CShipControlAI>().speed * 0.9f;
+						bull.GetComponent<CShipControlAI>().maxspeed = bull.GetComponent<CShipControlAI>().maxspeed * 0.9f;
 					}
 					timeSinceFire = 0;
 				}
