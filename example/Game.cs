@@ -39,21 +39,22 @@ public static class Game {
 		Engine.Frame(frame);
 	}
 
-	static GameObject Ship(string name, string tag, float radius) {
+	/// <summary>A ship or bullet: a collider smaller than the distance to its shoot points.</summary>
+	static T Ship<T>(string name, string tag, float radius) where T : CShipControl, new() {
 		var ship = new GameObject(name) { tag = tag };
 		ship.AddComponent<SphereCollider>().radius = radius;
-		return ship;
+		var control = ship.AddComponent<T>();
+		control.shootpoint1 = new Vector3(-2, 0, 3);
+		control.shootpoint2 = new Vector3(2, 0, 3);
+		return control;
 	}
 
 	static void Prefab(string name, string tag, float radius, float maxspeed, bool canShoot, bool bossFight) {
-		var ship = Ship(name, tag, radius);
-		var ai = ship.AddComponent<CShipControlAI>();
+		var ai = Ship<CShipControlAI>(name, tag, radius);
 		ai.maxspeed = maxspeed;
 		ai.canShoot = canShoot;
 		ai.bossFight = bossFight;
-		ai.shootpoint1 = new Vector3(-2, 0, 3);
-		ai.shootpoint2 = new Vector3(2, 0, 3);
-		Resources.Add("Prefabs/" + name, ship);
+		Resources.Add("Prefabs/" + name, ai.gameObject);
 	}
 
 	static GameObject Child(string name, Transform parent) {
@@ -75,15 +76,12 @@ public static class Game {
 		clock.levelNumberText.AddComponent<LevelNumber>();
 		clock.turnsText = Label("Turns", "");
 		clock.ludumFinita = Label("ludumFinita", "Ludum finita");
-		var ship = Ship("Player", "Friend", 1);
-		player = ship.AddComponent<CShipControlPlayer>();
+		player = Ship<CShipControlPlayer>("Player", "Friend", 1);
 		player.canShoot = true;
-		player.shootpoint1 = new Vector3(-2, 0, 3);
-		player.shootpoint2 = new Vector3(2, 0, 3);
-		Child("body1", ship.transform);
-		Child("body2", ship.transform);
+		Child("body1", player.transform);
+		Child("body2", player.transform);
 		// The rig rides on the player's ship, which is kept when it dies so that the camera stays.
-		var theta = Child("CamTheta", ship.transform);
+		var theta = Child("CamTheta", player.transform);
 		theta.AddComponent<CamThetaScript>();
 		var phi = Child("CamPhi", theta.transform);
 		phi.AddComponent<CamPhiScript>();
