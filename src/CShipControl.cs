@@ -26,10 +26,10 @@ public class CShipControl : MonoBehaviour {
 		aliveFor = 0f;
 		timeSinceFire = 10.0f;
 		// All angles are zero, so the starting attitude is the identity rotation.
-		Quaternion pitch = Quaternion.AngleAxis(0, Vector3.up);
-		Quaternion yaw = Quaternion.AngleAxis(0, Vector3.left);
+		Quaternion yaw = Quaternion.AngleAxis(0, Vector3.up);
+		Quaternion pitch = Quaternion.AngleAxis(0, Vector3.left);
 		Quaternion roll = Quaternion.AngleAxis(0, Vector3.forward);
-		attitude = roll * pitch * yaw;
+		attitude = roll * yaw * pitch;
 		Init ();
 	}
 	
@@ -104,11 +104,11 @@ public class CShipControl : MonoBehaviour {
 			yaw = yaw*sensitivityX;
 			pitch = pitch*sensitivityY;
 			roll = roll*rotationSpeed;
-			// Yaw turns about up and pitch about left, hence the crossed names.
-			Quaternion pitch2 = Quaternion.AngleAxis(yaw, Vector3.up);
-	        Quaternion yaw2 = Quaternion.AngleAxis(pitch, Vector3.left);
+			// Yaw turns about up and pitch about left.
+			Quaternion yaw2 = Quaternion.AngleAxis(yaw, Vector3.up);
+	        Quaternion pitch2 = Quaternion.AngleAxis(pitch, Vector3.left);
 	        Quaternion roll2 = Quaternion.AngleAxis(roll, Vector3.forward);
-	        Quaternion delta = roll2 * pitch2 * yaw2;
+	        Quaternion delta = roll2 * yaw2 * pitch2;
 			attitude = attitude * delta;
 
 			if (alive) {
@@ -152,9 +152,9 @@ public class CShipControl : MonoBehaviour {
 	/// </summary>
 	void OnCollisionEnter (Collision collision) {
 		if (alive) {
-			GameObject explodderer;
-			explodderer = (GameObject)Instantiate(Resources.Load("Prefabs/ShipExplosion"), transform.position, transform.rotation); 
-			Destroy(explodderer, 1);
+			GameObject explosion;
+			explosion = (GameObject)Instantiate(Resources.Load("Prefabs/ShipExplosion"), transform.position, transform.rotation); 
+			Destroy(explosion, 1);
 			Die();
 		}
 		alive = false;
