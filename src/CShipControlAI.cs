@@ -106,9 +106,9 @@ public class CShipControlAI : CShipControl
 		
 		// Acos of the forward component is the angle off the nose; fires within 0.75 radians,
 		// about 43 degrees.
-		float fromBack = Mathf.Abs(Mathf.Acos (targpos.z));
+		float fromFront = Mathf.Abs(Mathf.Acos (targpos.z));
 		
-		return (fromBack < 0.75f);
+		return (fromFront < 0.75f);
 	}
 	
 	public override void Die () {
