@@ -173,6 +173,6 @@ public class CShipControlPlayer : CShipControl
 	IEnumerator destroyPlayer () {
 		yield return new WaitForSeconds(2);
 		Destroy(this.gameObject);
-		Instantiate((GameObject)Resources.Load("Prefabs/Overcam"));
+		Instantiate(Resources.Load("Prefabs/Overcam"));
 	}
 }

@@ -175,21 +175,21 @@ public class Timeywimey : MonoBehaviour {
 		for (int jj = 0; jj < survivors; jj++) {
 			Vector3 pos = (100+Random.value*20) * Random.onUnitSphere;
 			pos = player1.transform.position + pos;
-			Instantiate((GameObject)Resources.Load("Prefabs/Pod"), pos, Random.rotation);
+			Instantiate(Resources.Load("Prefabs/Pod"), pos, Random.rotation);
 		}
 
 		// Enemy count is sqrt(level - 1) - 1 rounded up: level 5 gives 1, level 10 gives 2.
 		for (int jj = 0; jj < Mathf.Sqrt (persist.level-1)-1 ; jj++) {
 			Vector3 pos = (100+Random.value*20) * Random.onUnitSphere;
 			pos = player1.transform.position + pos;
-			Instantiate((GameObject)Resources.Load("Prefabs/EnemyShip"), pos, Random.rotation);
+			Instantiate(Resources.Load("Prefabs/EnemyShip"), pos, Random.rotation);
 
 		}
 		// From level 5 on, one Round spawns about twice as far away as the others.
 		if (persist.level >= 5) {
 			Vector3 pos = (200+Random.value*20) * Random.onUnitSphere;
 			pos = player1.transform.position + pos;
-			Instantiate((GameObject)Resources.Load("Prefabs/Round"), pos, Random.rotation);
+			Instantiate(Resources.Load("Prefabs/Round"), pos, Random.rotation);
 		}
 		// Resets the count so AI ships fire freely on a level's first turn.
 		turnsSoFar = 0;
