@@ -71,7 +71,6 @@ public class CShipControlAI : CShipControl
 		// full throttle.
 		targpos.Normalize();
 		var ret = new Vector4 ();
-		targpos = targpos * 1;
 		ret.x = targpos.x;
 		ret.y = targpos.y;
 		ret.z = 0.0f; 
